@@ -51,6 +51,7 @@ namespace AddUpdateScript
         {
             try
             {
+                CONNECTION_STRING = args.Length > 0 ? args[0] : CONNECTION_STRING;
                 LogProvider.SetConsoleAppender("WARN");
                 Execute();
             }

@@ -1,14 +1,7 @@
 // Stand-in for the host's framework: namespaces that the add-on imports and of which it uses
 // nothing; a marker class makes each exist.
 
-namespace Fensanix.Foundation.Exceptions
-{
-    internal class NamespaceMarker
-    {
-    }
-}
-
-namespace Fensanix.Foundation.Utilities
+namespace Fensanix.Foundation.Data.Database
 {
     internal class NamespaceMarker
     {
@@ -16,6 +9,13 @@ namespace Fensanix.Foundation.Utilities
 }
 
 namespace Fensanix.Foundation.Data.Database.Providers
+{
+    internal class NamespaceMarker
+    {
+    }
+}
+
+namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
     internal class NamespaceMarker
     {
@@ -30,6 +30,13 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
 }
 
 namespace Fensanix.Foundation.Data.Sbo.Entities
+{
+    internal class NamespaceMarker
+    {
+    }
+}
+
+namespace Fensanix.Foundation.Data.Sbo.Exceptions
 {
     internal class NamespaceMarker
     {
@@ -71,6 +78,20 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities.Synchronization
     }
 }
 
+namespace Fensanix.Foundation.Exceptions
+{
+    internal class NamespaceMarker
+    {
+    }
+}
+
+namespace Fensanix.Foundation.Utilities
+{
+    internal class NamespaceMarker
+    {
+    }
+}
+
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Columns
 {
     internal class NamespaceMarker
@@ -93,6 +114,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Lists
 }
 
 namespace Fensanix.Sbo.Logex.Data.Exceptions
+{
+    internal class NamespaceMarker
+    {
+    }
+}
+
+namespace Fensanix.Sbo.Logex.Data.Extensions
 {
     internal class NamespaceMarker
     {

@@ -98,7 +98,7 @@ namespace AddUpdateScript
                         SboFieldSubType.cst_None));
 
                     SboColumnDefinitionAttribute attr = new SboColumnDefinitionAttribute(
-                        "U_PMX_LW_XML",
+                        "PMX_LW_XML",
                         "XML exported",
                         SboFieldType.macc_Character,
                         1,
@@ -340,9 +340,9 @@ namespace AddUpdateScript
                     query = query.Substring(0, pos)
                         + query.Substring(pos + BEG_TOKEN.Length + schema.Length, endPos - pos - BEG_TOKEN.Length - schema.Length)
                         + query.Substring(endPos + END_TOKEN.Length);
-                    // Moves endPos back by the removed marker lengths so the next search starts
+                    // Moves endPos back by the removed start marker so the next search starts
                     // right after the kept body.
-                    endPos -= BEG_TOKEN.Length + schema.Length + END_TOKEN.Length;
+                    endPos -= BEG_TOKEN.Length + schema.Length;
                 }
                 else
                 {
@@ -368,12 +368,11 @@ namespace AddUpdateScript
                     pos2 = query.IndexOf("ISNULL(", pos2 + tokenLen, StringComparison.OrdinalIgnoreCase);
                 }
 
-                // Turns @name into p_name for HANA parameters, but leaves "@ untouched. An @ at
-                // the very start or end of the script would index outside the string.
+                // Turns @name into p_name for HANA parameters, but leaves "@ untouched.
                 pos2 = query.IndexOf("@");
                 while (pos2 >= 0)
                 {
-                    if (query[pos2 - 1] != '"' && char.IsLetter(query[pos2 + 1]))
+                    if ((pos2 == 0 || query[pos2 - 1] != '"') && pos2 + 1 < query.Length && char.IsLetter(query[pos2 + 1]))
                     {
                         query = query.Substring(0, pos2) + "p_" + query.Substring(pos2 + 1);
                     }

@@ -39,7 +39,7 @@ namespace Prilelix.Tests
         {
             string cs = Company.SetUp();
             Company.Run(cs, "INSERT INTO OWOR (DocEntry, Status) VALUES (2, $1), (3, $1), (4, $1), (5, $1), (6, $1)", "R");
-            Company.Run(cs, "INSERT INTO IGN1 VALUES (10, 0, $1, 2), (11, 0, $1, 6)", "59");
+            Company.Run(cs, "INSERT INTO IGN1 VALUES (10, 0, $1, 2, $2), (11, 0, $1, 6, $2)", "59", "202");
             // Order 6's receipt line has batches only of another line and of another object type.
             Company.Run(cs, "INSERT INTO IBT1 VALUES ($1, 10, 0, $3), ($2, 11, 1, $3), ($2, 11, 0, $4)", "B-2", "WRONG", "59", "60");
             Company.Run(cs, "INSERT INTO OIGE VALUES (20, $1), (21, $2), (22, $3), (23, $1)",

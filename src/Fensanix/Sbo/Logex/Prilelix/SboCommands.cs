@@ -78,6 +78,11 @@ namespace Fensanix.Sbo.Logex.Prilelix
             SqlCommandHelper.AddTableColumnName(queryBuilder, "IGN1", "BaseEntry");
             queryBuilder.Append(" = ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "OWOR", "DocEntry");
+            queryBuilder.Append(" AND ");
+            SqlCommandHelper.AddTableColumnName(queryBuilder, "IGN1", "BaseType");
+            queryBuilder.Append(" = ");
+            // 202 = production order object type
+            queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("202", cultureDatabase));
 
             queryBuilder.Append(" LEFT JOIN ");
             queryBuilder.Append(SqlCommandHelper.EscapeTableName("IBT1"));

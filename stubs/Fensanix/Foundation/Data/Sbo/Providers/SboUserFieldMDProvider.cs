@@ -29,7 +29,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         /// </summary>
         public void AddUpdateUserfield(string table, SboColumnDefinitionAttribute attribute)
         {
-            string aliasId = attribute.Name.StartsWith("U_") ? attribute.Name.Substring(2) : attribute.Name;
+            string aliasId = attribute.Name;
             int? editSize;
 
             using (DbCommand command = Connection.CreateCommand("SELECT EditSize FROM CUFD WHERE TableID = $1 AND AliasID = $2", table, aliasId))

@@ -89,9 +89,11 @@ namespace Fensanix.Sbo.Logex.Prilelix.Extensions.Interfacing
                         data.DocEntry
                     );
 
-                    DbCommand command = conn.CreateCommand();
-                    command.CommandText = query;
-                    command.ExecuteNonQuery();
+                    using (DbCommand command = conn.CreateCommand())
+                    {
+                        command.CommandText = query;
+                        command.ExecuteNonQuery();
+                    }
                 }
             }
 

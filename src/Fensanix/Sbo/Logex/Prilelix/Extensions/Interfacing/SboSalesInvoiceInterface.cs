@@ -67,17 +67,17 @@ namespace Fensanix.Sbo.Logex.Prilelix.Extensions.Interfacing
                     {
                         // Database logon for the report is taken from the current connection's
                         // string, including the password.
-                        SboConnectionString strObj = SboConnectionString.ParseStringToObject(conn.ConnectionStringObject.ToString(true), true);
+                        SboConnectionString logon = SboConnectionString.ParseStringToObject(conn.ConnectionStringObject.ToString(true), true);
 
-                        CrystalDecisions.CrystalReports.Engine.ReportDocument document1 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                        document1.Load(repPath);
-                        document1.SetDatabaseLogon(strObj.DbUserName, strObj.DbPassword, strObj.Server, strObj.CompanyDB);
-                        document1.SetParameterValue("DocKey@", data.DocEntry);
-                        document1.SetParameterValue("ObjectID@", "13");
-                        document1.PrintOptions.PaperOrientation = CrystalDecisions.Shared.PaperOrientation.Portrait;
+                        CrystalDecisions.CrystalReports.Engine.ReportDocument report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
+                        report.Load(repPath);
+                        report.SetDatabaseLogon(logon.DbUserName, logon.DbPassword, logon.Server, logon.CompanyDB);
+                        report.SetParameterValue("DocKey@", data.DocEntry);
+                        report.SetParameterValue("ObjectID@", "13");
+                        report.PrintOptions.PaperOrientation = CrystalDecisions.Shared.PaperOrientation.Portrait;
                         // The PDF path only changes when the file name contains ".xml"; otherwise
                         // the PDF would overwrite the XML file.
-                        document1.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, path.Replace(".xml", ".pdf"));
+                        report.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, path.Replace(".xml", ".pdf"));
                     }
 
                     // Marking happens last, so a failure in the XML or PDF step leaves the invoice

@@ -260,39 +260,39 @@ namespace AddUpdateScript
         /// </summary>
         private static void AddUpdateReportType(SboConnection conn, string code, string name)
         {
-            PmxReportType cmp = null;
+            PmxReportType reportType = null;
 
             try
             {
-                PmxReportTypeProvider cmpProvider = new PmxReportTypeProvider(conn);
-                cmp = cmpProvider.GetBO(code);
+                PmxReportTypeProvider reportTypeProvider = new PmxReportTypeProvider(conn);
+                reportType = reportTypeProvider.GetBO(code);
 
                 bool insert = false;
-                if (cmp == null)
+                if (reportType == null)
                 {
-                    cmp = cmpProvider.GetNewBO();
+                    reportType = reportTypeProvider.GetNewBO();
                     insert = true;
                 }
 
-                cmp.Name = name;
-                cmp.Code = code;
-                cmp.Locked = true;
+                reportType.Name = name;
+                reportType.Code = code;
+                reportType.Locked = true;
 
                 if (insert == true)
                 {
-                    cmpProvider.AddBO(cmp);
+                    reportTypeProvider.AddBO(reportType);
                 }
                 else
                 {
-                    cmpProvider.UpdateBO(cmp);
+                    reportTypeProvider.UpdateBO(reportType);
                 }
             }
             finally
             {
-                if (cmp != null)
+                if (reportType != null)
                 {
-                    cmp.Dispose();
-                    cmp = null;
+                    reportType.Dispose();
+                    reportType = null;
                 }
             }
         }

@@ -32,13 +32,13 @@ namespace Fensanix.Sbo.Logex.Prilelix
         /// Returns one row with the given user field of the production order, or no row if the
         /// DocEntry does not exist.
         /// </summary>
-        public static string GetQueryGetProductionOrderInfo(Int32 productionOrderDocEntry, string userFieldFieldName, CultureInfo cultureDatabase)
+        public static string GetQueryGetProductionOrderInfo(Int32 productionOrderDocEntry, string userFieldName, CultureInfo cultureDatabase)
         {
             StringBuilder queryBuilder = new StringBuilder();
 
             queryBuilder.Append("SELECT ");
 
-            queryBuilder.Append(SboRecordsetHelper.GetSelectPartsColumnAndIsColumnNull("OWOR", userFieldFieldName, userFieldFieldName));
+            queryBuilder.Append(SboRecordsetHelper.GetSelectPartsColumnAndIsColumnNull("OWOR", userFieldName, userFieldName));
 
             queryBuilder.Append(" FROM ");
 

@@ -101,7 +101,7 @@ namespace AddUpdateScript
                         "PMX_LW_XML",
                         "XML exported",
                         SboFieldType.macc_Character,
-                        1,
+                        PmxSalesInvoiceLWTable.Columns.XMLExported.SIZE,
                         SboFieldSubType.cst_None);
 
                     // The boolean converter with default "N" matches the Y/N meaning of the flag.
